@@ -48,7 +48,6 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                text = string.Empty;
                 error = e.Message;
             }
         }
