@@ -708,6 +708,9 @@ namespace GameSDK_QuabeVia
                 case -12:
                     returnstr = "Group Token is Error";
                     break;
+                case -15:
+                    returnstr = "serverno is empty";
+                    break;
                 case -98:
                     returnstr = "Func is not Ready";
                     break;

@@ -106,7 +106,7 @@ namespace Tests
             Assert.Equal((-6, "id or pass rules error"), Run((api, cb) => api.Quick_Bind("player01", "secret0123456", "", "quick01", "token01", cb)));
             Assert.Equal((-6, "id or pass rules error"), Run((api, cb) => api.Change_Pass("player0123456789", "", cb)));
             Assert.Equal((-11, "token is empty"), Run((api, cb) => api.Verify("", cb)));
-            Assert.Equal(-15, Run((api, cb) => api.Save_9Card("player01", "", "card01", "cardpass01", "", cb)).Item1);
+            Assert.Equal((-15, "serverno is empty"), Run((api, cb) => api.Save_9Card("player01", "", "card01", "cardpass01", "", cb)));
             Assert.Equal((-2, "param miss"), Run((api, cb) => api.Save_9Card("player01", "1", "", "cardpass01", "", cb)));
         }
 
